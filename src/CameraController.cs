@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CameraController : MonoBehaviour {
+
+    public Transform target;
+    public float lerpSpeed = 10.0f;
+
+    public void SetTarget (Transform newTarget) {
+        target = newTarget;
+    }
+
+    void Update () {
+
+        // Moves only along z toward the target while keeping its own height and locking x to 0;
+        // the fixed timestep factor makes the catch-up rate ignore frame time.
+        this.transform.position = Vector3.Lerp (this.transform.position, new Vector3 (0, this.transform.position.y, target.position.z), lerpSpeed * Time.fixedDeltaTime);
+
+    }
+}
