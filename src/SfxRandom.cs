@@ -1,15 +1,5 @@
 using UnityEngine;
 
-public enum E_SfxRandomType {
-    obstacle,
-    coin,
-    buttonTap,
-    boostLaunch,
-    boostFly,
-    powerUpCoin,
-    powerUpPickup,
-    }
-
 /// <summary>
 /// Plays one random clip at a random pitch; a new request is dropped while a clip is still playing.
 /// </summary>

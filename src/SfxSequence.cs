@@ -2,12 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum E_SFX_Seqence {
-    boost,
-    coin,
-    combo
-
-}
 /// <summary>
 /// Plays clips in order, one per call, wrapping around; a later call cancels the pending step.
 /// </summary>

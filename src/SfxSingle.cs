@@ -2,15 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum E_SFX_Single {
-    levelCompletedJingle,
-    treasureAppearingJingle,
-    treasureFoundJingle,
-    playerDeath,
-    coinCatched,
-    Tap,
-    tap2,
-}
 /// <summary>
 /// Single effect with random pitch and an optional real-time delay.
 /// </summary>

@@ -1,9 +1,7 @@
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
-using UnityEngine.iOS;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 public class SocialManager : MSingleton<SocialManager>
 {
@@ -29,7 +27,7 @@ public class SocialManager : MSingleton<SocialManager>
         {
             string leaderboardID = string.Empty;
 #if UNITY_ANDROID
-            leaderboardID = GPGSIds.leaderboard_leaderboard;
+            leaderboardID = GPGSIds.leaderboard_top_players;
 #elif UNITY_IPHONE || UNITY_IOS
             leaderboardID = "leaderboard";
 #endif

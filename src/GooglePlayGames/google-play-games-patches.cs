@@ -1,4 +1,3 @@
-using GooglePlayGames.BasicApi.Multiplayer;
 using Com.Google.Android.Gms.Common.Api;
 using GooglePlayGames;
 using System;
