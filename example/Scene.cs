@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The engine's part for this game: builds the scene that the engine would load, wired as the
-/// scripts read it, and plays it from typed commands. Missing art is blank.
+/// scripts read it; Commands plays it. Missing art is blank.
 /// </summary>
 public static class Scene
 {
@@ -43,7 +43,7 @@ public static class Scene
         Add<AdManager>("AdManager");
         Add<SocialManager>("SocialManager");
 
-        cam = Add<Camera>("Main Camera", null, 0, 15.5f);
+        cam = Add<Camera>("Main Camera");
         cam.transform.position = new Vector3(0, 20, 15.5f);
         var follow = cam.gameObject.AddComponent<CameraController>();
         cam.gameObject.AddComponent<ScreenShoot>();
