@@ -145,8 +145,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             if (states.TryGetValue(stateName, out var state))
-                EngineHost.After(state.length * (1 - normalizedTime), 0, this, () =>
-                    gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => EngineHost.Send(b, state.endEvent)));
+                EngineHost.After(state.length * (1 - normalizedTime), 0, this, () => EngineHost.Broadcast(gameObject, state.endEvent));
         }
     }
 
