@@ -5,6 +5,9 @@ using Xunit;
 /// <summary>One test a job, played through the example's scene and commands.</summary>
 public class JobTests : Play
 {
+    /// <summary>A run that catches the first point, flies off the strip and goes back to the menu.</summary>
+    static readonly string[] RunAndBackToMenu = { "click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3" };
+
     [Fact]
     public void Launch_shows_the_menu_with_the_saved_high_score_applies_a_theme_and_signs_in()
     {
@@ -100,7 +103,7 @@ public class JobTests : Play
     public void Cancel_on_game_over_resets_runner_points_and_score_and_shows_an_ad_when_due()
     {
         Saved("AdManager_totalRuns=3\nAdManager_localRuns=1\n");
-        Launch("click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3");
+        Launch(RunAndBackToMenu);
         Assert.StartsWith("[Menu] score 0, high score 3, player x 0.0 z 25.0", Commands.State());
         Assert.False(Scene.game.anim.GetBool("InGame"));
         Assert.Equal("0", Panel<UiPanel_InGame>(UiPanelType.InGame).scoreLabel.text);
@@ -138,7 +141,8 @@ public class JobTests : Play
     [Fact]
     public void Leaderboard_button_shows_the_reported_score()
     {
-        Launch("click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3", "click Leaderboard");
+        Launch(RunAndBackToMenu);
+        Do("click Leaderboard");
         Assert.Contains("Leaderboard: " + GPGSIds.leaderboard_top_players + " 3", Lines);
     }
 
