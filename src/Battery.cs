@@ -76,8 +76,8 @@ public class Battery : MonoBehaviour
 
         while (elapsedTime < 0.5f)
         {
-            capacity = Mathf.Lerp(start, target, elapsedTime / 0.5f);
             elapsedTime += Time.deltaTime;
+            capacity = Mathf.Lerp(start, target, elapsedTime / 0.5f);
 
             if (capacity <= 0)
             {

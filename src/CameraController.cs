@@ -12,8 +12,8 @@ public class CameraController : MonoBehaviour {
     void Update () {
 
         // Moves only along z toward the target while keeping its own height and locking x to 0;
-        // the fixed timestep factor makes the catch-up rate ignore frame time.
-        this.transform.position = Vector3.Lerp (this.transform.position, new Vector3 (0, this.transform.position.y, target.position.z), lerpSpeed * Time.fixedDeltaTime);
+        // the frame time factor keeps the catch-up rate the same at any frame rate.
+        this.transform.position = Vector3.Lerp (this.transform.position, new Vector3 (0, this.transform.position.y, target.position.z), lerpSpeed * Time.deltaTime);
 
     }
 }

@@ -51,13 +51,13 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void A_drained_point_is_empty_after_five_scores_and_lets_the_runner_go()
+    public void A_refilled_point_is_empty_after_four_scores_and_lets_the_runner_go()
     {
-        Launch("click Start", "wait 0.6");
+        Launch("click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3", "click Start", "wait 0.6");
         var battery = ObstacleManager.Instance.constObstacles[0];
         EngineHost.Touch(true);
         EngineHost.Run(3.5f);
-        Assert.Equal((true, 0f, 5), (battery.isEmpty, battery.capacity, Scene.game.score));
+        Assert.Equal((true, 0f, 4), (battery.isEmpty, battery.capacity, Scene.game.score));
         Assert.False(battery.selector.enabled);
         Assert.Same(Scene.player.transform, Scene.cam.GetComponent<CameraController>().target);
     }
@@ -78,12 +78,18 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void Switching_to_the_panel_on_screen_does_nothing()
+    public void Switching_to_the_panel_on_screen_does_nothing_and_a_switch_midway_opens_only_the_last_panel()
     {
         Launch();
         Scene.ui.SwitchPanel(UiPanelType.Menu);
         Assert.True(Scene.ui.CurrentView.GetComponent<CanvasGroup>().interactable);
         Assert.False(Scene.ui.CurrentView.isInTransition);
+
+        Scene.ui.SwitchPanel(UiPanelType.Pause);
+        EngineHost.Frame();
+        Scene.ui.SwitchPanel(UiPanelType.InGame);
+        EngineHost.Run(1);
+        Assert.Equal(new[] { UiPanelType.InGame }, Scene.ui.panels.Where(p => p.gameObject.activeSelf).Select(p => p.Type));
     }
 
     [Fact]

@@ -37,7 +37,9 @@ namespace MUI {
                 return;
             }
 
-            // Started by name so the coroutine can be stopped by name too.
+            // Started by name so the coroutine can be stopped by name too; a switch still running
+            // is stopped, so only the latest panel opens.
+            StopCoroutine ("SwitchPanelOverTime");
             StartCoroutine ("SwitchPanelOverTime", panelObject);
         }
 
