@@ -5,9 +5,6 @@ using Xunit;
 /// <summary>One test a job, played through the example's scene and commands.</summary>
 public class JobTests : Play
 {
-    /// <summary>A run that catches the first point, flies off the strip and goes back to the menu.</summary>
-    static readonly string[] RunAndBackToMenu = { "click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3" };
-
     [Fact]
     public void Launch_shows_the_menu_with_the_saved_high_score_applies_a_theme_and_signs_in()
     {

@@ -20,6 +20,9 @@ public abstract class Play : IDisposable
         Console.SetOut(log);
     }
 
+    /// <summary>A run that catches the first point, flies off the strip and goes back to the menu.</summary>
+    protected static readonly string[] RunAndBackToMenu = { "click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3" };
+
     protected static void Launch(params string[] commands)
     {
         Scene.Load();

@@ -53,7 +53,8 @@ public class RuleTests : Play
     [Fact]
     public void A_refilled_point_is_empty_after_four_scores_and_lets_the_runner_go()
     {
-        Launch("click Start", "wait 0.6", "hold 2", "wait 4", "click Cancel", "wait 0.3", "click Start", "wait 0.6");
+        Launch(RunAndBackToMenu);
+        Do("click Start", "wait 0.6");
         var battery = ObstacleManager.Instance.constObstacles[0];
         EngineHost.Touch(true);
         EngineHost.Run(3.5f);
