@@ -30,7 +30,7 @@ public class SoundManager : MonoBehaviour {
             }
 
             // Loading the prefab runs its Awake, which sets instance before it is returned.
-            GameObject soundPrefab = Instantiate (Resources.Load ("Prefabs/SoundManager"), Vector3.zero, Quaternion.identity) as GameObject;
+            Instantiate (Resources.Load ("Prefabs/SoundManager"), Vector3.zero, Quaternion.identity);
 
             return instance;
         }
@@ -62,7 +62,7 @@ public class SoundManager : MonoBehaviour {
     }
     void InitSoundManager () {
         // Restores the saved mute state; 1 means muted.
-        AudioListener.pause = PlayerPrefs.GetInt ("soundPause", 0) == 1 ? true : false;
+        AudioListener.pause = PlayerPrefs.GetInt ("soundPause", 0) == 1;
         PlayerPrefs.SetInt ("soundPause", AudioListener.pause ? 1 : 0);
 
         // When sound is on, volume starts at 0 and fades up to full over 0.7 s.
