@@ -54,7 +54,6 @@ public class UiManager : MController<UiPanelType> {
     public T GetPanel<T>(UiPanelType panelType) where T : MView<UiPanelType>
     {
         // Returns null when the panel is missing or is not a T.
-        var panel = panels.Where (o => o.Type==panelType).SingleOrDefault() as T;
-        return panel;
+        return panels.Where (o => o.Type==panelType).SingleOrDefault() as T;
     }
 }

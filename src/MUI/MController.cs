@@ -66,8 +66,7 @@ namespace MUI {
         private MView<T> GetPanel (T panelType) {
             // SingleOrDefault throws when two panels share a type and returns null when none
             // match.
-            var panel = panels.SingleOrDefault (o => EqualityComparer<T>.Default.Equals (o.Type, panelType));
-            return panel;
+            return panels.SingleOrDefault (o => EqualityComparer<T>.Default.Equals (o.Type, panelType));
         }
 
         /// <summary>
