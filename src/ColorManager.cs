@@ -21,10 +21,10 @@ public class ColorManager : MSingleton<ColorManager>
     {
         base.Awake();
 
-        Theme tmp = themes[Random.Range(0, themes.Count)];
-        cam.backgroundColor = tmp.cameraColor;
-        grad.color = tmp.gradientColor;
-        RenderSettings.fogColor = tmp.cameraColor;
+        Theme theme = themes[Random.Range(0, themes.Count)];
+        cam.backgroundColor = theme.cameraColor;
+        grad.color = theme.gradientColor;
+        RenderSettings.fogColor = theme.cameraColor;
 
         // InvokeRepeating keeps a fixed 10-second period from the first call instead of a schedule
         // counted from app start.
@@ -45,18 +45,18 @@ public class ColorManager : MSingleton<ColorManager>
     IEnumerator ApplyThemeCorutine()
     {
         float elapsedTime = 0;
-        Color _cameraCollor = cam.backgroundColor;
-        Color _gradCollor = grad.color;
-        Color _forCollor = RenderSettings.fogColor;
-        Theme tmp = themes[Random.Range(0, themes.Count)];
+        Color startCameraColor = cam.backgroundColor;
+        Color startGradientColor = grad.color;
+        Color startFogColor = RenderSettings.fogColor;
+        Theme theme = themes[Random.Range(0, themes.Count)];
 
         while (elapsedTime < 3)
         {
             float percentage = elapsedTime / 3;
-            cam.backgroundColor = Color.Lerp(_cameraCollor, tmp.cameraColor, percentage);
-            grad.color = Color.Lerp(_gradCollor, tmp.gradientColor, percentage);
+            cam.backgroundColor = Color.Lerp(startCameraColor, theme.cameraColor, percentage);
+            grad.color = Color.Lerp(startGradientColor, theme.gradientColor, percentage);
             // Fog follows the camera colour so distant objects blend into the background.
-            RenderSettings.fogColor = Color.Lerp(_forCollor, tmp.cameraColor, percentage);
+            RenderSettings.fogColor = Color.Lerp(startFogColor, theme.cameraColor, percentage);
             elapsedTime += Time.deltaTime;
             yield return null;
         }
