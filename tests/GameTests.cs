@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, played through the example's scene and commands.</summary>
-public class JobTests : Play
+/// <summary>The game played as a player would, through the example's scene and commands.</summary>
+public class GameTests : Play
 {
     [Fact]
     public void Launch_shows_the_menu_with_the_saved_high_score_applies_a_theme_and_signs_in()
